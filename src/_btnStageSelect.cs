@@ -1,0 +1,39 @@
+using UnityEngine;
+using System.Collections;
+
+public class _btnStageSelect : MonoBehaviour {
+
+		public int stageNum;
+	
+  	private GameObject levelManager;
+  	
+  	private Vector3 defScale;
+
+
+	void Start () 
+	{
+			levelManager = GameObject.Find("LevelManager");
+			defScale = transform.localScale;	
+	}
+  
+	public void click () 
+	{
+	  	transform.localScale = defScale*0.9f;
+	  	StartCoroutine(delayEx());
+	  	audio.Play();
+	  	
+	}
+	
+	IEnumerator delayEx () 
+	{
+	  	yield return new WaitForSeconds(0.1f);
+	  	transform.localScale = defScale;
+	  	yield return new WaitForSeconds(0.1f);
+	  	
+			levelManager.GetComponent<levelManager>().levelNum = stageNum;
+			levelManager.GetComponent<levelManager>().loadLevel (stageNum);
+			transform.parent.gameObject.transform.parent.gameObject.SetActive(false);
+	  	
+	}
+	
+}
