@@ -52,6 +52,7 @@ public class _btnStageLevelMove : MonoBehaviour {
     
     void nextLevel()
     {
+    		nowLevel = PlayerPrefs.GetInt("stageLevel");
     		if(type == 1)
     		{
     				if(nowLevel<totalLevel)
