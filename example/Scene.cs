@@ -31,7 +31,7 @@ public static class Scene {
 
 		Transform menu = Make("Menu", null, new Vector3(), null).transform;
 		_btnStart start = MenuButton("buttonStart", menu, 0, 1.5f, typeof(_btnStart)).GetComponent<_btnStart>();
-		_btnStageContinue next = MenuButton("buttonContinue", menu, 0, 0.5f, typeof(_btnStageContinue)).GetComponent<_btnStageContinue>();
+		_btnStageContinue resume = MenuButton("buttonContinue", menu, 0, 0.5f, typeof(_btnStageContinue)).GetComponent<_btnStageContinue>();
 		_btnHowtoplay howto = MenuButton("buttonHowtoplay", menu, 0, -0.5f, typeof(_btnHowtoplay)).GetComponent<_btnHowtoplay>();
 		howto.type = 1;
 		MenuButton("buttonMoreApps", menu, -1.5f, -2.5f, typeof(_btnMoreApps)).GetComponent<_btnMoreApps>().moreAppsObj = ads;
@@ -75,9 +75,9 @@ public static class Scene {
 		}
 		start.stageSetObj.SetActive(false);
 
-		next.menuPlayObj = Make("MenuPlay", null, new Vector3(), null);
-		TextMesh stageText = Make("stageText", next.menuPlayObj.transform, new Vector3(), null, typeof(TextMesh)).GetComponent<TextMesh>();
-		next.menuPlayObj.SetActive(false);
+		resume.menuPlayObj = Make("MenuPlay", null, new Vector3(), null);
+		TextMesh stageText = Make("stageText", resume.menuPlayObj.transform, new Vector3(), null, typeof(TextMesh)).GetComponent<TextMesh>();
+		resume.menuPlayObj.SetActive(false);
 
 		GameObject stageMenu = Make("StageMenu", null, new Vector3(), null, typeof(completeCongra));
 		completeCongra congra = stageMenu.GetComponent<completeCongra>();
@@ -97,12 +97,12 @@ public static class Scene {
 
 		levelManager manager = Make("LevelManager", null, new Vector3(), null, typeof(levelManager)).GetComponent<levelManager>();
 		manager.menuObj = menu.gameObject;
-		manager.menuPlayObj = next.menuPlayObj;
+		manager.menuPlayObj = resume.menuPlayObj;
 		manager.stageMenuObj = stageMenu;
 		manager.stageSelectObj = start.stageSetObj;
 		manager.stageTxt = stageText;
 		manager.levelObjs = levels;
-		start.levelManagerObj = next.levelManagerObj = congra.levelManagerObj = manager.gameObject;
+		start.levelManagerObj = resume.levelManagerObj = congra.levelManagerObj = manager.gameObject;
 		Engine.SceneLoaded();
 	}
 
@@ -191,7 +191,7 @@ public static class Scene {
 		return true;
 	}
 
-	public static GameObject Named (string name) { return Engine.Objects.First(o => o.name == name); }
+	private static GameObject Named (string name) { return Engine.Objects.First(o => o.name == name); }
 
 	// The panels a player sees, the level being played and the visible texts.
 	public static string Shown () {

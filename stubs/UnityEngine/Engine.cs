@@ -70,9 +70,12 @@ namespace UnityEngine {
 			var now = new HashSet<(Collider, Collider)>();
 			var fresh = new List<(Collider, Collider)>();
 			for (int i = 0; i < live.Count; i++)
-				for (int j = i + 1; j < live.Count; j++)
-					if (Overlap(live[i], live[j]) && now.Add((live[i], live[j])) && !touching.Contains((live[i], live[j])))
-						fresh.Add((live[i], live[j]));
+				for (int j = i + 1; j < live.Count; j++) {
+					var pair = (live[i], live[j]);
+					if (!Overlap(live[i], live[j])) continue;
+					now.Add(pair);
+					if (!touching.Contains(pair)) fresh.Add(pair);
+				}
 			touching = now;
 			foreach (var (a, b) in fresh) {
 				Message(a.gameObject, "OnTriggerEnter", b);

@@ -29,8 +29,7 @@ namespace UnityEngine {
 		}
 
 		public static void Destroy (Object obj) {
-			GameObject o = obj as GameObject;
-			if (o == null) { obj.destroyed = true; return; }
+			GameObject o = (GameObject)obj;
 			if (o.activeInHierarchy) Engine.Switch(o, false);
 			if (o.transform.parent != null) o.transform.parent.children.Remove(o.transform);
 			Engine.Remove(o);
