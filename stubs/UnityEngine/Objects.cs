@@ -77,7 +77,7 @@ namespace UnityEngine {
 
 		// Calls the named method on each of this object's scripts, as a UI event does.
 		public void SendMessage (string methodName) {
-			foreach (MonoBehaviour s in components.OfType<MonoBehaviour>().ToList()) Engine.Send(s, methodName);
+			Engine.Message(this, methodName);
 		}
 
 		public static GameObject Find (string name) {
