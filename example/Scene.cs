@@ -178,10 +178,8 @@ public static class Scene {
 	private static bool Press (string name, string target, int frames) {
 		GameObject o = GameObject.Find(name), to = GameObject.Find(target);
 		if (!o || !to) return false;
-		Vector3 p = o.transform.position;
-		Camera camera = Camera.allCameras.FirstOrDefault(c => Math.Abs(p.x - c.transform.position.x) <= 2.4f
-			&& Math.Abs(p.z - c.transform.position.z) <= 4) ?? Camera.main;
-		Vector3 from = camera.WorldToScreenPoint(p), end = camera.WorldToScreenPoint(to.transform.position);
+		Camera camera = Camera.allCameras.FirstOrDefault(c => OnScreen(c.WorldToScreenPoint(o.transform.position))) ?? Camera.main;
+		Vector3 from = camera.WorldToScreenPoint(o.transform.position), end = camera.WorldToScreenPoint(to.transform.position);
 		for (int i = 0; i < frames; i++) {
 			Engine.Pointer(Vector3.Lerp(from, end, i / Math.Max(frames - 1f, 1)), true);
 			Engine.Frame();
@@ -190,6 +188,8 @@ public static class Scene {
 		Engine.Frame();
 		return true;
 	}
+
+	private static bool OnScreen (Vector3 p) { return p.x >= 0 && p.x <= 480 && p.y >= 0 && p.y <= 800; }
 
 	private static GameObject Named (string name) { return Engine.Objects.First(o => o.name == name); }
 
