@@ -14,7 +14,7 @@ public class blockState : MonoBehaviour {
             other.gameObject.GetComponent<BoxCollider>().enabled = false;
             gameObjTrans = transform.position;
             gameObj = other.gameObject;
-            StartCoroutine(loopStart()); 
+            StartCoroutine(loopStart(gameObj)); 
             
             state = true;
         }else
@@ -24,21 +24,21 @@ public class blockState : MonoBehaviour {
         }
     }
     
-    IEnumerator loopStart()
+    IEnumerator loopStart(GameObject bgObj)
     {
         yield return new WaitForSeconds (0.05f);
-        StartCoroutine(loopState()); 
+        StartCoroutine(loopState(bgObj)); 
     }
 
-    IEnumerator loopState()
+    IEnumerator loopState(GameObject bgObj)
     {
         if(transform.position == gameObjTrans)
         {
             yield return new WaitForSeconds (0.1f);
-            StartCoroutine(loopState()); 
+            StartCoroutine(loopState(bgObj)); 
         }else
         {
-            gameObj.gameObject.GetComponent<BoxCollider>().enabled = true;
+            bgObj.GetComponent<BoxCollider>().enabled = true;
             state = false;
         }
     }

@@ -115,6 +115,13 @@ public class JobTests {
 		Run("tap buttonStart", "tap stageBtn_1", "drag blockA bg1");
 		Assert.Equal(At("bg1"), At("blockA"));
 		Assert.Contains("sound: blockA", log.ToString());
+		// Dropped across both rows, the block goes back and leaves every cell of the board free.
+		Run("key escape", "tap buttonStart", "tap stageBtn_1");
+		for (int i = 0; i < 3; i++) {
+			Engine.Pointer(Camera.main.WorldToScreenPoint(i == 0 ? At("blockA") : new Vector3(-0.5f, 0, 0)), i < 2);
+			Engine.Frame();
+		}
+		Assert.Contains("StageMenu", Play());
 	}
 
 	[Fact]
