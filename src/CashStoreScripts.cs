@@ -123,6 +123,8 @@ public class CashStoreScripts : MonoBehaviour {
 				
 
 				StoreInventory.GiveItem(CashStoreAssets.NO_ADS_ITEM_ID,1);			
+				admobMenu.admobState = false;
+				AdsObj.GetComponent<admobMenu>().removeAds();
 
 	}
 

@@ -226,6 +226,12 @@ public class JobTests {
 		Assert.EndsWith("banner shown\nbanner hidden\n", log.ToString());
 		Assert.Equal("shown: Menu | AdsRemovedMsg", Run("tap buttonRemoveAds"));
 		Assert.Equal("shown: Menu", Run("wait 3"));
+		// Bought while playing: the market reports the purchase, and the ads go at once.
+		Launch(null);
+		StoreEvents.OnMarketPurchase(new PurchasableVirtualItem { ItemId = CashStoreAssets.NO_ADS_ITEM_ID }, "", null);
+		Run("wait 1");
+		Assert.EndsWith("banner hidden\n", log.ToString());
+		Assert.Equal("shown: Menu | AdsRemovedMsg", Run("tap buttonRemoveAds"));
 	}
 
 	[Fact]
