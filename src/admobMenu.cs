@@ -17,9 +17,9 @@ public class admobMenu : MonoBehaviour {
 		
     		void Start () {
 		
+				admob = GetComponent<AdMobPlugin> ();
 				if(admobState)
 				{				
-						admob = GetComponent<AdMobPlugin> ();					
 				    admob.CreateBanner (AD_UNIT_ID, AdMobPlugin.AdSize.SmartBanner, true, INTERSTITIAL_ID, false);
 				    admob.RequestAd ();
 						

@@ -232,6 +232,14 @@ public class JobTests {
 		Run("wait 1");
 		Assert.EndsWith("banner hidden\n", log.ToString());
 		Assert.Equal("shown: Menu | AdsRemovedMsg", Run("tap buttonRemoveAds"));
+		// Owned, with the store's Start run before the ad component's: the banner loop and more
+		// apps still reach the plugin.
+		Scene.Build(null);
+		StoreInventory.GiveItem(CashStoreAssets.NO_ADS_ITEM_ID, 1);
+		admobMenu.admobState = false;
+		Run("wait 1", "tap buttonMoreApps");
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.EndsWith("interstitial shown\nsound: buttonMoreApps\n", log.ToString());
 	}
 
 	[Fact]
