@@ -59,8 +59,8 @@ public class touchScroll : MonoBehaviour {
 		// The panel is raised briefly before the tap reaches the button under the pointer.
 		targetMoveObj.transform.position=new Vector3(targetMoveObj.transform.position.x,.5f,targetMoveObj.transform.position.z);
 		yield return new WaitForSeconds(.05f);
-		// bufferObj holds the last object hit by the ray; this throws if nothing has been hit yet.
-		if (bufferObj.GetComponent<_btnStageSelect>()){
+		// bufferObj holds the last object hit by the ray, if any.
+		if (bufferObj != null && bufferObj.GetComponent<_btnStageSelect>()){
 			bufferObj.GetComponent<_btnStageSelect>().click();
 		}
 		state=true;
