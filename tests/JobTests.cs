@@ -28,6 +28,14 @@ public class JobTests {
 		return shown;
 	}
 
+	// The pointer goes down at one screen point, moves to another and goes up there.
+	private static void Drag (Vector3 from, Vector3 to) {
+		for (int i = 0; i < 3; i++) {
+			Engine.Pointer(i == 0 ? from : to, i < 2);
+			Engine.Frame();
+		}
+	}
+
 	private static string Play () { return Run("drag blockA bg1", "drag blockB bg3"); }
 
 	private static Vector3 At (string name) { return GameObject.Find(name).transform.position; }
@@ -92,10 +100,7 @@ public class JobTests {
 		Run("drag touchScroll stageBtn_29");
 		Assert.Equal(new Vector3(5, 0, 0), At("touchScroll"));
 		// Past the top of the screen, to z 11.
-		for (int i = 0; i < 3; i++) {
-			Engine.Pointer(new Vector3(240, i == 0 ? 400 : 1500, 0), i < 2);
-			Engine.Frame();
-		}
+		Drag(new Vector3(240, 400, 0), new Vector3(240, 1500, 0));
 		Assert.Equal(9.9f, At("touchScroll").z, 3);
 	}
 
@@ -117,10 +122,7 @@ public class JobTests {
 		Assert.Contains("sound: blockA", log.ToString());
 		// Dropped across both rows, the block goes back and leaves every cell of the board free.
 		Run("key escape", "tap buttonStart", "tap stageBtn_1");
-		for (int i = 0; i < 3; i++) {
-			Engine.Pointer(Camera.main.WorldToScreenPoint(i == 0 ? At("blockA") : new Vector3(-0.5f, 0, 0)), i < 2);
-			Engine.Frame();
-		}
+		Drag(Camera.main.WorldToScreenPoint(At("blockA")), Camera.main.WorldToScreenPoint(new Vector3(-0.5f, 0, 0)));
 		Assert.Contains("StageMenu", Play());
 	}
 
