@@ -5,14 +5,14 @@ public class _btnStageSelect : MonoBehaviour {
 
 		public int stageNum;
 	
-  	private GameObject levelManager;
+  	private GameObject levelManagerObj;
   	
   	private Vector3 defScale;
 
 
 	void Start () 
 	{
-			levelManager = GameObject.Find("LevelManager");
+			levelManagerObj = GameObject.Find("LevelManager");
 			defScale = transform.localScale;	
 	}
   
@@ -30,8 +30,8 @@ public class _btnStageSelect : MonoBehaviour {
 	  	transform.localScale = defScale;
 	  	yield return new WaitForSeconds(0.1f);
 	  	
-			levelManager.GetComponent<levelManager>().levelNum = stageNum;
-			levelManager.GetComponent<levelManager>().loadLevel (stageNum);
+			levelManagerObj.GetComponent<levelManager>().levelNum = stageNum;
+			levelManagerObj.GetComponent<levelManager>().loadLevel (stageNum);
 			transform.parent.gameObject.transform.parent.gameObject.SetActive(false);
 	  	
 	}
