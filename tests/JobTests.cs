@@ -1,5 +1,5 @@
-// One short test a job of shared/jobs.md, played through the example's scene and commands, then
-// the rules that the jobs rest on. Each test starts from a fresh launch with fresh PlayerPrefs.
+// One short test for each thing the game offers, played through the example's scene and commands,
+// then the rules that those rest on. Each test starts from a fresh launch with fresh PlayerPrefs.
 using System;
 using System.IO;
 using System.Linq;
@@ -46,7 +46,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J1_Launch () {
+	public void LaunchShowsTheMenuAndEveryNinthAnInterstitial () {
 		string prefs = Path.GetTempFileName();
 		for (int i = 0; i < 8; i++) Launch(prefs);
 		Assert.Equal("shown: Menu", Scene.Shown());
@@ -59,7 +59,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J2_OpenStageSelect () {
+	public void OpenStageSelect () {
 		PlayerPrefs.SetInt("stage", 2);
 		Assert.Equal("shown: StageSelect | levelName: Basic 1~100", Run("tap buttonStart"));
 		Assert.Equal(-5, At("Menu").x);
@@ -69,7 +69,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J3_ChooseDifficulty () {
+	public void ChooseDifficulty () {
 		PlayerPrefs.SetInt("stageB", 2);
 		PlayerPrefs.SetInt("stageC", 3);
 		Run("tap buttonStart");
@@ -93,7 +93,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J4_ScrollTheList () {
+	public void ScrollTheList () {
 		Run("tap buttonStart", "drag touchScroll levelNext", "wait 1");
 		Assert.Equal(3.2f, At("touchScroll").z, 3);
 		Assert.Equal(3.2f, At("stagePanel").z, 2);
@@ -105,7 +105,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J5_PickAStage () {
+	public void PickAStage () {
 		PlayerPrefs.SetInt("stageB", 3);
 		Assert.Equal("shown: MenuPlay | level103 | stageText: Advance 3", Run("tap buttonStart", "tap levelNext", "tap stageBtn_3"));
 	}
@@ -116,7 +116,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J6_PlaceABlock () {
+	public void PlaceABlock () {
 		Run("tap buttonStart", "tap stageBtn_1", "drag blockA bg1");
 		Assert.Equal(At("bg1"), At("blockA"));
 		Assert.Contains("sound: blockA", log.ToString());
@@ -136,7 +136,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J7_ClearALevel () {
+	public void ClearALevel () {
 		PlayerPrefs.SetInt("stage", 99);
 		Run("tap buttonContinue");
 		Assert.Equal("shown: MenuPlay | StageMenu | level99 | stageText: Basic 99", Play());
@@ -147,7 +147,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J8_StageClearMenu () {
+	public void StageClearMenu () {
 		Run("tap buttonStart", "tap stageBtn_1");
 		Play();
 		Assert.Equal("shown: MenuPlay | level2 | stageText: Basic 2", Run("tap buttonNext"));
@@ -160,7 +160,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J9_Continue () {
+	public void Continue () {
 		PlayerPrefs.SetInt("stage", 3);
 		Assert.Equal("shown: MenuPlay | level3 | stageText: Basic 3", Run("tap buttonContinue"));
 	}
@@ -173,7 +173,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J10_BackKey () {
+	public void BackKey () {
 		Run("tap buttonStart", "tap stageBtn_1");
 		Assert.Equal("shown: Menu", Run("key escape"));
 		Assert.False(Engine.Quitting);
@@ -189,7 +189,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J11_SoundOnOff () {
+	public void SoundOnOff () {
 		string prefs = Path.GetTempFileName();
 		Launch(prefs);
 		Run("tap buttonSound");
@@ -202,26 +202,26 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J12_HowToPlay () {
+	public void HowToPlay () {
 		Assert.Equal("shown: Menu | Howtoplay", Run("tap buttonHowtoplay"));
 		Assert.Equal("shown: Menu", Run("tap buttonHowtoplayClose"));
 	}
 
 	[Fact]
-	public void J13_MoreApps () {
+	public void MoreApps () {
 		Run("tap buttonMoreApps");
 		Assert.Contains("interstitial shown", log.ToString());
 	}
 
 	[Fact]
-	public void J14_BannerAds () {
+	public void BannerAds () {
 		Assert.Equal("banner requested ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX\nbanner shown\n", log.ToString());
 		Run("send AdvertisementManager requestAds");
 		Assert.EndsWith("banner shown\nbanner requested ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX\n", log.ToString());
 	}
 
 	[Fact]
-	public void J15_RemoveAdsOnceOwned () {
+	public void RemoveAdsOnceOwned () {
 		Scene.Build(null);
 		StoreInventory.GiveItem(CashStoreAssets.NO_ADS_ITEM_ID, 1);
 		Run("wait 2");
@@ -253,7 +253,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J16_LicenceText () {
+	public void LicenceText () {
 		Run("wait 2.9");
 		Assert.Equal(-3.5f, At("license").z);
 		Run("wait 1.1");
@@ -261,14 +261,14 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J17_SharedBackgroundMesh () {
+	public void SharedBackgroundMesh () {
 		Mesh mesh = GameObject.Find("background").GetComponent<MeshFilter>().mesh;
 		Assert.Same(mesh, GameObject.Find("line1").GetComponent<MeshFilter>().mesh);
 		Assert.Same(mesh, GameObject.Find("line2").GetComponent<MeshFilter>().mesh);
 	}
 
 	[Fact]
-	public void J18_PublicCallsNothingMakes () {
+	public void StartLvAndResetBySend () {
 		Run("tap buttonStart", "drag touchScroll levelNext", "send touchScroll reset");
 		Assert.Equal(new Vector3(5, 0, 0), At("touchScroll"));
 		Assert.Equal(new Vector3(5, 0, 0), At("stagePanel"));
